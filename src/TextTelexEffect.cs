@@ -66,10 +66,13 @@ public class TextTelexEffect : MonoBehaviour
 
         int totalCharacters = _textMeshPro.textInfo.characterCount;
         int displayCounter = 0;
+        float lastTime = Time.time;
         while (displayCounter < totalCharacters)
         {
-            fastForwardTimer += Time.deltaTime;
-            typeSoundTimer += Time.deltaTime;
+            // Both timers count the time since the previous character, the wait included.
+            fastForwardTimer += Time.time - lastTime;
+            typeSoundTimer += Time.time - lastTime;
+            lastTime = Time.time;
             _textMeshPro.maxVisibleCharacters = ++displayCounter;
 
             if (typeSoundTimer > delayBetweenSound)
