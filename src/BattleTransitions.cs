@@ -19,6 +19,12 @@ public class BattleTransitions : MonoBehaviour
         _isInstanciated = _transitionMaterialInstance != null;
     }
 
+    private void OnDestroy()
+    {
+        // Immediate, as Destroy is not allowed in edit mode.
+        DestroyImmediate(_transitionMaterialInstance);
+    }
+
     void OnRenderImage(RenderTexture src, RenderTexture dst)
     {
         if (_isInstanciated)

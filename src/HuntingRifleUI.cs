@@ -24,10 +24,13 @@ public class HuntingRifleUI : MonoBehaviour
 
     public void SetRifle(HuntingRifle rifle)
     {
-        // Unsubscribes the previous rifle, so its magazine changes no longer redraw this display.
+        // Unsubscribes the previous rifle, so its magazine changes no longer redraw this display,
+        // and drops its slots, so only the new magazine is shown.
         if (_rifle != null)
         {
             _rifle.OnAmmunitionCountChanged -= OnAmmunitionCountChanged;
+            _ammunitions.ForEach(item => Destroy(item.gameObject));
+            _ammunitions.Clear();
         }
 
         _rifle = rifle;

@@ -113,6 +113,7 @@ public class PlayerController : MonoBehaviour
     {
         _currentRifle = null;
         _inventory.Clear();
+        ExtraAmmunitionCount = 0;
 
         _rifleUI.Clear();
     }

@@ -57,6 +57,11 @@ public class RoomController : Singleton<RoomController>
     private Direction _currentDirection = Direction.Count;
 
     private Coroutine _cameraAnimationCoroutine;
+    /// <summary>
+    /// The running camera move's callback, null when no move runs; a stopped move runs it at once,
+    /// so its rooms still get their enter and exit events.
+    /// </summary>
+    private System.Action _onCameraMovementFinished;
 
     /// <summary>
     /// Current RoomInstance, holds CameraAnchor and other data the rendering of the room instance needs
@@ -196,6 +201,9 @@ public class RoomController : Singleton<RoomController>
             // been stopped.
             StopCoroutine(_cameraAnimationCoroutine);
             _cameraAnimationCoroutine = null;
+            if (_onCameraMovementFinished != null)
+                _onCameraMovementFinished();
+            _onCameraMovementFinished = null;
         }
     }
 
@@ -257,14 +265,17 @@ public class RoomController : Singleton<RoomController>
             if (_cameraAnimationCoroutine != null)
             {
                 // Restarting from the camera's current pose lets a new move start cleanly from
-                // halfway through an earlier one.
-                StopCoroutine(_cameraAnimationCoroutine);
+                // halfway through an earlier one, whose rooms still get their events.
+                StopCameraAnimation();
             }
             //Actually move the camera
+            _onCameraMovementFinished = onCameraMovementFinished;
             _cameraAnimationCoroutine = StartCoroutine(MoveCameraTo(position, rotation, onCameraMovementFinished));
         }
         else
         {
+            // A running move is ended first, or it would go on pulling the camera to its own target.
+            StopCameraAnimation();
             _gameController.Camera.transform.position = position;
             _gameController.Camera.transform.rotation = rotation;
             // The direct path snaps the compass too, so it matches the animated path's end state.
@@ -320,8 +331,8 @@ public class RoomController : Singleton<RoomController>
             yield return null;
         }
 
-        // The callback only runs if the coroutine is not stopped first; a stopped move never fires
-        // the room's enter or exit events.
+        // A move stopped before this point has had its callback run by StopCameraAnimation.
+        _onCameraMovementFinished = null;
         if (onCameraMovementFinished != null)
             onCameraMovementFinished();
     }
@@ -345,6 +356,10 @@ public class RoomController : Singleton<RoomController>
     private IEnumerator CloseUpAnimation(Transform target, float movementDuration, float closeUpDuration)
     {
         _duringCloseUp = true;
+        // Waits for a running room move to end, so the close-up starts from and returns to the
+        // room's own pose.
+        while (_onCameraMovementFinished != null)
+            yield return null;
         float timer = 0f;
 
         Vector3 fromPosition = _gameController.Camera.transform.position;

@@ -6,10 +6,10 @@ public class Take : InputAction
 {
     public override void RespondToInput(GameController controller, string[] separatedInputWords)
     {
-        // Take assumes every takeable object has a take interaction; if it has none, the lookup
-        // here returns null and this throws.
+        // An object taken without a take interaction has no text to log, as TryTake has no
+        // responses to run for it.
         InteractableObject obj = TryTake(controller, separatedInputWords);
-        if(obj != null)
+        if(obj != null && obj.GetInteractionByType(ActionType) != null)
         {
             controller.LogString(obj.GetInteractionByType(ActionType).TextResponse);
         }

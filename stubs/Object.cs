@@ -52,6 +52,8 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.Destroy(obj);
 
+        public static void DestroyImmediate(Object obj) => obj._destroyed = true;
+
         public static T FindObjectOfType<T>() where T : Object => Engine.Find<T>().FirstOrDefault();
 
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.Find<T>().ToArray();

@@ -131,8 +131,9 @@ public class GameTests
     [Fact]
     public void TakeMovesAThingFromTheRoomIntoTheBag()
     {
-        string output = Play("take whistle", "take whistle", "take");
+        string output = Play("take whistle", "take whistle", "take", "take cabinet");
         Assert.Contains("You hang the whistle around your neck.", output);
+        Assert.EndsWith("What do you want to take?\ntake cabinet\n", output);
         Assert.DoesNotContain(World.Cabin.InteractableObjects, thing => thing.Name == "whistle");
         Assert.Contains(Game.PlayerController.Inventory, thing => thing.Name == "whistle");
         Assert.Contains("There is no whistle here to take.", output);
@@ -290,6 +291,21 @@ public class GameTests
         Rooms.LookAtTarget(target, 1f);
         _player.Run(1.1f);
         Assert.True(Same(Quaternion.identity, Game.Camera.transform.rotation), "faces the target to the north");
+
+        // A move, a close-up or a snap into a room that starts while a move runs.
+        GameObject roadVisuals = Child(Rooms.CurrentRoomInstance.transform, "Visuals").gameObject;
+        _player.Type("go west", 1f);
+        Play("go north");
+        Assert.False(roadVisuals.activeSelf, "the stopped move's room is left");
+        _player.Type("go south", 1f);
+        Rooms.CloseUp(target, 1f, 2f);
+        _player.Run(Player.SecondsPerLine);
+        Assert.Equal(Rooms.CurrentRoomInstance.CameraAnchor.position, Game.Camera.transform.position);
+        Assert.True(Same(Quaternion.Euler(new Vector3(0, 180, 0)), Game.Camera.transform.rotation));
+        _player.Type("go north", 0.3f);
+        Play("enter");
+        Assert.Equal(World.Woods.Key, Rooms.CurrentRoomInstance.Key);
+        Assert.Equal(Rooms.CurrentRoomInstance.CameraAnchor.position, Game.Camera.transform.position);
     }
 
     [Fact]
