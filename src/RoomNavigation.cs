@@ -37,9 +37,7 @@ public class RoomNavigation : MonoBehaviour
             }
         }
     }
-    #region temp
     private GameController _gameController;
-    #endregion
     // Use this for initialization
     void Awake()
     {
